@@ -1,8 +1,8 @@
 // The four scenes of the build list, built in code as the engine would load them from scene files:
 // the objects, their components, and the serialized fields set by name.
+using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
