@@ -71,8 +71,8 @@ namespace UnityEngine
             foreach (var part in gameObject.Tree())
             {
                 part.destroyed = true;
-                PlayerLoop.behaviours.RemoveAll(behaviour => behaviour.gameObject == part);
             }
+            PlayerLoop.behaviours.RemoveAll(behaviour => behaviour.gameObject.destroyed);
         }
     }
 
