@@ -104,40 +104,40 @@ public class ScrollableListLootablesPage : MonoBehaviour
 
 
         // Union merges the chosen categories and drops items that appear in more than one.
-        List<TarkovLootableObjectSO> testListItemNameByCategory = new List<TarkovLootableObjectSO>();
+        List<TarkovLootableObjectSO> selectedCategoriesItemsList = new List<TarkovLootableObjectSO>();
         if (barterCategoryIsActive)
         {
-            testListItemNameByCategory = testListItemNameByCategory
+            selectedCategoriesItemsList = selectedCategoriesItemsList
                 .Union(barterItemsList)
                 .ToList();
         }
         if (eyewearCategoryIsActive)
         {
-            testListItemNameByCategory = testListItemNameByCategory
+            selectedCategoriesItemsList = selectedCategoriesItemsList
                 .Union(eyewearItemsList)
                 .ToList();
         }
         if (facecoverCategoryIsActive)
         {
-            testListItemNameByCategory = testListItemNameByCategory
+            selectedCategoriesItemsList = selectedCategoriesItemsList
                 .Union(facewearItemsList)
                 .ToList();
         }
         if (headwearCategoryIsActive)
         {
-            testListItemNameByCategory = testListItemNameByCategory
+            selectedCategoriesItemsList = selectedCategoriesItemsList
                 .Union(headwearItemsList)
                 .ToList();
         }
         if (medicalCategoryIsActive)
         {
-            testListItemNameByCategory = testListItemNameByCategory
+            selectedCategoriesItemsList = selectedCategoriesItemsList
                 .Union(medicalItemsList)
                 .ToList();
         }
         if (provisionsCategoryIsActive)
         {
-            testListItemNameByCategory = testListItemNameByCategory
+            selectedCategoriesItemsList = selectedCategoriesItemsList
                 .Union(provisionsItemsList)
                 .ToList();
         }
@@ -150,9 +150,9 @@ public class ScrollableListLootablesPage : MonoBehaviour
             GenerateListItems(combinedAllItemsList);
             return;
         }
-        testListItemNameByCategory = testListItemNameByCategory
+        selectedCategoriesItemsList = selectedCategoriesItemsList
             .OrderBy(o => o.name)
             .ToList();
-        GenerateListItems(testListItemNameByCategory);
+        GenerateListItems(selectedCategoriesItemsList);
     }
 }
