@@ -30,8 +30,8 @@ public class ScrollableListLootablesPage : MonoBehaviour
     private List<TarkovLootableObjectSO> combinedAllItemsList;
     private void Start()
     {
-        // The first Concat keeps duplicates between medical and headwear. The later Unions drop
-        // repeated references.
+        // Union yields each reference once, so the repeats that the first Concat keeps between
+        // medical and headwear are dropped too.
         combinedAllItemsList = medicalItemsList
             .Concat(headwearItemsList)
             .Union(provisionsItemsList)
